@@ -15,7 +15,7 @@ namespace DG.Tweening
         /// <summary>
         /// Ends every tween that is playing now.
         /// </summary>
-        public static int CompleteAll()
+        public static void CompleteAll()
         {
             TweenerCore[] tweens = m_Playing.ToArray();
             m_Playing.Clear();
@@ -23,7 +23,6 @@ namespace DG.Tweening
             {
                 tween.Complete();
             }
-            return tweens.Length;
         }
     }
 
