@@ -174,27 +174,28 @@ public class PageTests
         Assert.Contains("SDK 39 0 coin100: unpaid", m_Log.ToString());
     }
 
-    [Fact]
-    public void ClosingAPageHidesItOnceTheTransitionEnds()
+    [Theory]
+    [InlineData("IAPPage")]
+    [InlineData("NewComerPackagePage")]
+    public void ClosingAPageHidesItOnceTheTransitionEnds(string name)
     {
         Recorder focus = Record("GAME_LEVEL_PAGE_ONFOCUS");
-        TTUIPage.ShowPage<IAPPage>();
+        if (name == "IAPPage")
+        {
+            TTUIPage.ShowPage<IAPPage>();
+        }
+        else
+        {
+            TTUIPage.ShowPage<NewComerPackagePage>();
+        }
         LevelManager.Instance.GameState = GameState.GAME_LEVEL_PAGE;
-        Transform shop = View("IAPPage");
-        Click(shop, "Frame/Buttons/Button-close");
-        Assert.True(shop.gameObject.activeSelf);
+        Transform page = View(name);
+        Click(page, "Frame/Buttons/Button-close");
+        Assert.True(page.gameObject.activeSelf);
         DOTween.CompleteAll();
-        Assert.False(shop.gameObject.activeSelf);
-        Assert.Equal(1f, shop.localScale.x);
+        Assert.False(page.gameObject.activeSelf);
+        Assert.Equal(1f, page.localScale.x);
         Assert.Single(focus.messages);
-
-        TTUIPage.ShowPage<NewComerPackagePage>();
-        Transform gift = View("NewComerPackagePage");
-        Click(gift, "Frame/Buttons/Button-close");
-        Assert.True(gift.gameObject.activeSelf);
-        DOTween.CompleteAll();
-        Assert.False(gift.gameObject.activeSelf);
-        Assert.Equal(2, focus.messages.Count);
     }
 
     [Fact]
