@@ -149,8 +149,7 @@ namespace PribeZa.UI
                 productID = body + type;
             }
             data.stringValue = productID;
-            // The message ID and data.ID are both 39, so they must be changed together.
-            MsgInfo msg = new MsgInfo(39, data);
+            MsgInfo msg = new MsgInfo(data.ID, data);
             m_SDKMgr.CallSDK(msg);
         }
 

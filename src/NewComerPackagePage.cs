@@ -100,7 +100,7 @@ namespace PribeZa.UI
                 productID = body + type;
             }
             data.stringValue = productID;
-            MsgInfo msg = new MsgInfo(39, data);
+            MsgInfo msg = new MsgInfo(data.ID, data);
             m_SDKMgr.CallSDK(msg);
         }
         public override void Refresh()
